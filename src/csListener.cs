@@ -1,0 +1,4 @@
+public interface csListener<T>
+{
+  void UpdateListener(T _argument);
+}
