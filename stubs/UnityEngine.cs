@@ -170,11 +170,11 @@ namespace UnityEngine
   {
     public Vector3 position;
     public Vector3 localScale = Vector3.one;
-    public Transform parent { get; private set; }
+    private Transform _parent;
 
     public void SetParent(Transform _parent)
     {
-      this.parent = _parent;
+      this._parent = _parent;
     }
   }
 
@@ -301,7 +301,7 @@ namespace UnityEngine
       _keys.Clear();
       _frame = 0;
       PlayerPrefs._values.Clear();
-      Time.time = Time.deltaTime = Time.realtimeSinceStartup = Time.unscaledDeltaTime = 0.0f;
+      Time.time = Time.realtimeSinceStartup = Time.unscaledDeltaTime = 0.0f;
       Time.timeScale = 1.0f;
     }
 
@@ -321,8 +321,7 @@ namespace UnityEngine
       _frame++;
       Time.unscaledDeltaTime = _seconds;
       Time.realtimeSinceStartup += _seconds;
-      Time.deltaTime = _seconds * Time.timeScale;
-      Time.time += Time.deltaTime;
+      Time.time += _seconds * Time.timeScale;
 
       List<Behaviour> _running = new List<Behaviour>();
       foreach (GameObject _object in _objects.ToArray())
@@ -406,7 +405,6 @@ namespace UnityEngine
   public static class Time
   {
     public static float time { get; internal set; }
-    public static float deltaTime { get; internal set; }
     public static float timeScale { get; set; } = 1.0f;
     public static float realtimeSinceStartup { get; internal set; }
     public static float unscaledDeltaTime { get; internal set; }
