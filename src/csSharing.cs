@@ -1,3 +1,6 @@
+using System.Collections;
+using System.IO;
+
 using UnityEngine;
 
 public class csSharing : MonoBehaviour
@@ -34,10 +37,20 @@ public class csSharing : MonoBehaviour
 
   public void Share()
   {
+    StartCoroutine(this.ShareCoroutine());
+  }
+
+  private IEnumerator ShareCoroutine()
+  {
     // A bare file name is saved under persistentDataPath on device, so the shared path is built to
     // match it.
     string _imageInfo = Application.persistentDataPath + ( "/" + SCREENSHOT_NAME );
+    // The capture is written at the end of the frame: the last one is removed and the share waits
+    // for the new file.
+    File.Delete(_imageInfo);
     Application.CaptureScreenshot(SCREENSHOT_NAME);
+    while (!File.Exists(_imageInfo))
+      yield return null;
 
     if (_nativeShare)
       _nativeShare.Share(_textAndroid, _imageInfo, _url, _subject);

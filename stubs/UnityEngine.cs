@@ -301,6 +301,7 @@ namespace UnityEngine
       _keys.Clear();
       _frame = 0;
       PlayerPrefs._values.Clear();
+      Application._captures.Clear();
       Time.time = Time.realtimeSinceStartup = Time.unscaledDeltaTime = 0.0f;
       Time.timeScale = 1.0f;
     }
@@ -314,7 +315,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Runs one frame of the given length at once: Start, then Update, then coroutines.
+    /// Runs one frame of the given length at once: Start, then Update, then coroutines, then the
+    /// screenshots asked for since the last frame are saved.
     /// </summary>
     public static void RunFrame(float _seconds)
     {
@@ -348,6 +350,7 @@ namespace UnityEngine
       }
       Resume(false);
       Resume(true);
+      Application.SaveCaptures();
       _keys.Clear();
     }
 
@@ -523,7 +526,12 @@ namespace UnityEngine
   {
     public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
-    public static string persistentDataPath { get { return Path.Combine(Path.GetTempPath(), "arcade-game-data"); } }
+    internal static List<(string, int)> _captures = new List<(string, int)>();
+
+    /// <summary>
+    /// The folder is there from the start, as on a device.
+    /// </summary>
+    public static string persistentDataPath { get { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "arcade-game-data")).FullName; } }
 
     public static void CaptureScreenshot(string _fileName)
     {
@@ -531,14 +539,25 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Nothing is rendered: the file saved under persistentDataPath is a blank placeholder.
+    /// As on a device, the file is written at the end of the frame (Host.RunFrame).
     /// </summary>
     public static void CaptureScreenshot(string _fileName, int _superSize)
     {
-      string _path = Path.Combine(persistentDataPath, _fileName);
-      Directory.CreateDirectory(persistentDataPath);
-      File.WriteAllBytes(_path, new byte[0]);
-      Console.WriteLine("Screenshot x" + _superSize + " saved: " + _path);
+      _captures.Add((_fileName, _superSize));
+    }
+
+    /// <summary>
+    /// Nothing is rendered: each file saved under persistentDataPath is a blank placeholder.
+    /// </summary>
+    internal static void SaveCaptures()
+    {
+      foreach ((string _fileName, int _superSize) in _captures)
+      {
+        string _path = Path.Combine(persistentDataPath, _fileName);
+        File.WriteAllBytes(_path, new byte[0]);
+        Console.WriteLine("Screenshot x" + _superSize + " saved: " + _path);
+      }
+      _captures.Clear();
     }
   }
 

@@ -223,10 +223,15 @@ public class GameTests
   public void SharingCapturesAndHandsOnTheScreenshotAndTheKeyCountsFilesUp()
   {
     string _image = Path.Combine(Application.persistentDataPath, csSharing.SCREENSHOT_NAME);
-    File.Delete(_image);
+    string _share = "Share \"My score\": Can you beat my score? https://example.org/game with image " + _image;
+    File.WriteAllText(_image, "an earlier screenshot");
     Scene.Get<csSharing>().Share();
-    Assert.True(File.Exists(_image));
-    Assert.Equal(1, this.Printed("Share \"My score\": Can you beat my score? https://example.org/game with image " + _image));
+    Host.RunFrame(FRAME);
+    // The capture is written at the end of the frame, so the share waits for the next one.
+    Assert.True(File.Exists(_image) && new FileInfo(_image).Length == 0);
+    Assert.Equal(0, this.Printed(_share));
+    Host.RunFrame(FRAME);
+    Assert.Equal(1, this.Printed(_share));
 
     for (int i = 0; i < 2; i++)
     {
