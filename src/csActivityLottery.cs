@@ -67,7 +67,7 @@ public class csActivityLottery : csActivity
         // Instantiate some prizes
         for (int i = 0; i < this._lotteryPrizesCopies; i++)
         {
-            csLotteryPrize _lotteryPrize = Instantiate(this._prefabLotteryPrize, Vector3.zero, Quaternion.identity) as csLotteryPrize;
+            csLotteryPrize _lotteryPrize = Instantiate(this._prefabLotteryPrize, Vector3.zero, Quaternion.identity);
 
             if (_lotteryPrize._rectTransform)
             {
@@ -145,11 +145,11 @@ public class csActivityLottery : csActivity
             _lotteryPrizesContainer.anchoredPosition = Vector2.Lerp(_positionInitial, _positionFinal, _percentage);
 
             // Player feedback
-            int _temp = (int)Mathf.Abs(_lotteryPrizesContainer.anchoredPosition.x / this._lotteryPrizeWidth);
+            int _currentPrizeIndex = (int)Mathf.Abs(_lotteryPrizesContainer.anchoredPosition.x / this._lotteryPrizeWidth);
             // A tick plays each time one more prize width has scrolled past.
-            if (_temp > _lastPrizeIndex)
+            if (_currentPrizeIndex > _lastPrizeIndex)
             {
-                _lastPrizeIndex = _temp;
+                _lastPrizeIndex = _currentPrizeIndex;
 
                 if (csSounds.GetInstance())
                 {
@@ -173,19 +173,17 @@ public class csActivityLottery : csActivity
     private float GetLotteryAnimationPercentageSin(int _animation_progress, int _animation_steps)
     {
         // Sine ease from 0 to 1. Step 0 gives sin(-π/2)/2 + 0.5 = 0, and the midpoint gives 0.5.
-        return Mathf.Sin(((float)(_animation_progress - _animation_steps / 2) / (float)_animation_steps) * Mathf.PI) / 2.0f + 0.5f;
+        return Mathf.Sin(((float)(_animation_progress - _animation_steps / 2) / _animation_steps) * Mathf.PI) / 2.0f + 0.5f;
     }
     private float GetLotteryAnimationPercentageQuint(int _animation_progress, int _animation_steps)
     {
         float _t = _animation_progress;
-        float _b = 0.0f;
-        float _c = 1.0f;
         float _d = _animation_steps;
 
         // Quintic ease-out: 1 + (t/d - 1)^5. Example: halfway gives 1 - 0.5^5 ≈ 0.97, so most of
         // the slide happens early and the end crawls.
         _t /= _d;
         _t--;
-        return _c * (_t * _t * _t * _t * _t + 1) + _b;
+        return _t * _t * _t * _t * _t + 1;
     }
 }
