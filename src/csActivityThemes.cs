@@ -25,7 +25,7 @@ public class csActivityThemes : csActivity
 		{
 			PlayerPrefs.SetInt("_ntntfy", 0);
 
-			csActivityMenu _activityMenu = csGUI.GetInstance()?(csActivityMenu)csGUI.GetInstance().GetActivityByName("activityMenu"):null;
+			csActivityMenu _activityMenu = csGUI.GetInstance()?(csActivityMenu)csGUI.GetInstance().GetActivityByName(csActivityMenu.NAME):null;
 
 			if(_activityMenu && _activityMenu._newThemeNotificationInMenu && _activityMenu._newThemeNotificationInSettings)
 			{
