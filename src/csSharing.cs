@@ -44,16 +44,16 @@ public class csSharing : MonoBehaviour
   {
     // A bare file name is saved under persistentDataPath on device, so the shared path is built to
     // match it.
-    string _imageInfo = Application.persistentDataPath + ( "/" + SCREENSHOT_NAME );
+    string _imagePath = Application.persistentDataPath + ( "/" + SCREENSHOT_NAME );
     // The capture is written at the end of the frame: the last one is removed and the share waits
     // for the new file.
-    File.Delete(_imageInfo);
+    File.Delete(_imagePath);
     Application.CaptureScreenshot(SCREENSHOT_NAME);
-    while (!File.Exists(_imageInfo))
+    while (!File.Exists(_imagePath))
       yield return null;
 
     if (_nativeShare)
-      _nativeShare.Share(_textAndroid, _imageInfo, _url, _subject);
+      _nativeShare.Share(_textAndroid, _imagePath, _url, _subject);
   }
 
   // Update is called once per frame
