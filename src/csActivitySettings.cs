@@ -45,7 +45,7 @@ public class csActivitySettings : csActivity
 				_textPerfect.text = "PERFECT: " + _player._perfectNumber;
 
 			if(_textPerfectPerGame)
-				_textPerfectPerGame.text = "PERFECT/GAME: " + ((float)_player._perfectNumber / (float)Mathf.Max(1, _player._sessionsNumber)).ToString("0.00");
+				_textPerfectPerGame.text = "PERFECT/GAME: " + ((float)_player._perfectNumber / Mathf.Max(1, _player._sessionsNumber)).ToString("0.00");
 
 			if(_textPerfectChain)
 				_textPerfectChain.text = "PERFECT CHAIN: " + _player._perfectChain;

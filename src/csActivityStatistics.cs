@@ -46,7 +46,7 @@ public class csActivityStatistics : csActivity
 				_textPerfect.text =  "<color=#" + _branding + ">Perfect</color> " + _player._perfectNumber;
 
 			if(_textPerfectPerGame)
-				_textPerfectPerGame.text =  "<color=#" + _branding + ">Perfect/Game</color> " + ((float)_player._perfectNumber / (float)Mathf.Max(1, _player._sessionsNumber)).ToString("0.00");
+				_textPerfectPerGame.text =  "<color=#" + _branding + ">Perfect/Game</color> " + ((float)_player._perfectNumber / Mathf.Max(1, _player._sessionsNumber)).ToString("0.00");
 
 			if(_textPerfectChain)
 				_textPerfectChain.text =  "<color=#" + _branding + ">Perfect Chain</color> " + _player._perfectChain;
